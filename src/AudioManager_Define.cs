@@ -2,6 +2,8 @@ using UnityEngine;
 
 public partial class AudioManager : MonoBehaviour
 {
+    public enum enumSoundType { NoType, BGM, SE }
+
     /// <summary>
     /// One sound slot: ASource being null means the slot is free.
     /// </summary>

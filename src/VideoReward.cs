@@ -44,8 +44,12 @@ public class VideoReward : MonoBehaviour
     }
 
 
+    // Read by the game to give the reward.
+    public bool VideoRewardFlg = false;
+
     public void setVideoReward()
     {
+        VideoRewardFlg = true;
     }
 
 

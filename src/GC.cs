@@ -1,0 +1,7 @@
+/// <summary>
+/// The game's shared components: the one registered AudioManager.
+/// </summary>
+public static class GC
+{
+    public static AudioManager C_AudioManager;
+}
