@@ -41,6 +41,8 @@ public class AdsWWW : MonoBehaviour
             iFileVer = PlayerPrefs.GetInt("AdsVer_AndroidDev" ,0);
         else
             iFileVer = PlayerPrefs.GetInt("AdsVer_AndroidPub", 0);
+        // Stays the cached version when the version request fails.
+        int iServerVer = iFileVer;
 
         if (bDebugLog) Debug.Log("iFileVer => " + iFileVer);
 
@@ -48,10 +50,10 @@ public class AdsWWW : MonoBehaviour
         bool bFileLoad = false;
 
         // A timed-out request is not aborted. It falls through with isDone false, and error may
-        // still be null.
+        // still be null, so it counts as failed.
         yield return StartCoroutine(ResponceCheckForTimeOutWWW(wwwVer, AdsManager.instance.C_AdsWWWInfo.fTimeOut));
 
-        if (wwwVer.error != null)
+        if (wwwVer.error != null || !wwwVer.isDone)
         {
             if (bDebugLog) Debug.Log("Ver Connect Failded");
             // With no server and no cached version there is nothing to apply, so ads start with
@@ -70,7 +72,8 @@ public class AdsWWW : MonoBehaviour
             if (bDebugLog) Debug.Log("Ver Connect Success");
             // Int32.Parse throws if the response body is not a plain integer, which ends the
             // coroutine before AdAwake is called.
-            if (System.Int32.Parse(wwwVer.text) <= iFileVer )
+            iServerVer = System.Int32.Parse(wwwVer.text);
+            if (iServerVer <= iFileVer )
             {
                 if (bDebugLog) Debug.Log("Local Success Start");
                 // Local
@@ -90,7 +93,7 @@ public class AdsWWW : MonoBehaviour
 
             yield return StartCoroutine(ResponceCheckForTimeOutWWW(www, AdsManager.instance.C_AdsWWWInfo.fTimeOut));
 
-            if (www.error != null)
+            if (www.error != null || !www.isDone)
             {
                 if (bDebugLog) Debug.Log("Local Connect Failed");
                 bFileLoad = false;
@@ -113,7 +116,7 @@ public class AdsWWW : MonoBehaviour
 
             yield return StartCoroutine(ResponceCheckForTimeOutWWW(www, AdsManager.instance.C_AdsWWWInfo.fTimeOut));
 
-            if (www.error != null)
+            if (www.error != null || !www.isDone)
             {
                 if (bDebugLog) Debug.Log("Json Connect Failed");
                 AdsManager.instance.AdAwake();
@@ -132,11 +135,11 @@ public class AdsWWW : MonoBehaviour
 
             // The new version is stored only after a successful download and cache write. If the
             // version request failed, this branch is reached only when loading the cache also
-            // failed.
+            // failed, and the cached version is stored again.
             if (AdsManager.instance.C_AdsWWWInfo.bModeDev)
-                PlayerPrefs.SetInt("AdsVer_AndroidDev", System.Int32.Parse(wwwVer.text));
+                PlayerPrefs.SetInt("AdsVer_AndroidDev", iServerVer);
             else
-                PlayerPrefs.SetInt("AdsVer_AndroidPub", System.Int32.Parse(wwwVer.text));
+                PlayerPrefs.SetInt("AdsVer_AndroidPub", iServerVer);
 
             PlayerPrefs.Save();
         }

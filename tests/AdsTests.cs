@@ -1,5 +1,7 @@
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -24,7 +26,7 @@ public class AdsTests
     {
         Application.Quit();
         AdsManager gcAds = Scene.Build(strURL);
-        for (int i = 0; i < 120 && !gcAds.AdAwakeFlg; ++i) Application.Frame();
+        for (int i = 0; i < 480 && !gcAds.AdAwakeFlg; ++i) Application.Frame();
         Assert.True(gcAds.AdAwakeFlg);
         return gcAds;
     }
@@ -69,6 +71,31 @@ public class AdsTests
         AdsManager gcAds = Start("file://" + strServer);
         Assert.Equal(0f, gcAds.CArr_AdsBanner[1].gcAdsBanner.C_AdsDataBanner.fSwitchTime);
         Assert.True(Shown(gcAds, 2));
+    }
+
+    [Fact]
+    public void Settings_VersionFailsAndTheCacheIsGone_DownloadsAndKeepsTheCachedVersion()
+    {
+        Serve(12.5f);
+        File.Delete(strServer + "ver.txt");
+        PlayerPrefs.SetInt("AdsVer_AndroidPub", 5);
+        AdsManager gcAds = Start("file://" + strServer);
+        Assert.Equal(12.5f, gcAds.CArr_AdsBanner[1].gcAdsBanner.C_AdsDataBanner.fSwitchTime);
+        Assert.Equal(5, PlayerPrefs.GetInt("AdsVer_AndroidPub", 0));
+    }
+
+    [Fact]
+    public void Settings_RequestsThatTimeOut_AdsStartWithTheInspectorValues()
+    {
+        // A server that takes the connection and never answers.
+        TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+        server.Start();
+        PlayerPrefs.SetInt("AdsVer_AndroidPub", 5);
+        AdsManager gcAds = Start("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/");
+        server.Stop();
+        Assert.Equal(0f, gcAds.CArr_AdsBanner[1].gcAdsBanner.C_AdsDataBanner.fSwitchTime);
+        Assert.False(File.Exists(Path.Combine(Application.temporaryCachePath, "settings.json")));
+        Assert.Equal(5, PlayerPrefs.GetInt("AdsVer_AndroidPub", 0));
     }
 
     [Fact]
