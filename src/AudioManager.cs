@@ -24,7 +24,9 @@ public partial class AudioManager : MonoBehaviour
 
     private void OnApplicationQuit()
     {
-        // Force-destroys every sound, including ones outside batch control.
+        // Force-destroys every sound, including ones outside batch control. A manager that is not
+        // the first has no slots.
+        if (null == C_SoundClass[0]) return;
         _Destroy(true);
         for (int i = 0; i < MAX_SOUND; ++i)
             C_SoundClass[i] = null;

@@ -13,4 +13,6 @@ public partial class AudioManager : MonoBehaviour
 
     IEnumerator IE_Coroutine;
     int st_IECoroutineControlINDEX = MAX_SOUND;
+    // The volume that the fading sound had before its fade, given back when the fade is cancelled.
+    float st_IECoroutineVolume;
 }

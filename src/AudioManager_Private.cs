@@ -157,10 +157,13 @@ public partial class AudioManager : MonoBehaviour
             {
                 if ( (SoundName == C_SoundClass[i].SoundName) && C_SoundClass[i].ASource.isPlaying)
                 {
-                    // Only one fade runs at a time; starting a new one cancels the old.
+                    // Only one fade runs at a time; starting a new one cancels the old, and the old
+                    // one's sound, if another, stops as its fade would have stopped it.
+                    if (IE_Coroutine != null && i != st_IECoroutineControlINDEX) C_SoundClass[st_IECoroutineControlINDEX].ASource.Stop();
                     StopIE_Coroutine();
                     IE_Coroutine = IE_StopSoundEffect(i, StopTime);
                     st_IECoroutineControlINDEX = i;
+                    st_IECoroutineVolume = C_SoundClass[i].ASource.volume;
                     StartCoroutine(IE_Coroutine);
                     break;
                 }
@@ -174,6 +177,7 @@ public partial class AudioManager : MonoBehaviour
         {
             StopCoroutine(IE_Coroutine);
             IE_Coroutine = null;
+            C_SoundClass[st_IECoroutineControlINDEX].ASource.volume = st_IECoroutineVolume;
             // Resets the index to its "no fade" value; it is cleared only when a fade exists.
             st_IECoroutineControlINDEX = MAX_SOUND;
         }
@@ -207,6 +211,8 @@ public partial class AudioManager : MonoBehaviour
 
         C_SoundClass[Index].ASource.Stop();
         C_SoundClass[Index].ASource.volume = fVol;
+        // The fade is over, so there is nothing left to cancel.
+        IE_Coroutine = null;
     }
 
 
@@ -219,7 +225,7 @@ public partial class AudioManager : MonoBehaviour
             {
                 for (int i = 0; i < MAX_SOUND; ++i)
                 {
-                    if (null != C_SoundClass[i].ASource && null != C_SoundClass[i].ASource.clip)
+                    if (null != C_SoundClass[i].ASource)
                     {
                         if (SoundName[j] == C_SoundClass[i].SoundName)
                         {
@@ -261,7 +267,7 @@ public partial class AudioManager : MonoBehaviour
 
                 for (int i = 0; i < MAX_SOUND; ++i)
                 {
-                    if (null != C_SoundClass[i].ASource && null != C_SoundClass[i].ASource.clip && enumSelectSoundType == C_SoundClass[i].enSoundType)
+                    if (null != C_SoundClass[i].ASource && enumSelectSoundType == C_SoundClass[i].enSoundType)
                     {
                         RefreshAudioSource(i);
                     }

@@ -64,9 +64,10 @@ public class SoundTests
     }
 
     [Fact]
-    public void StopEffect_FadesStopsAndRestores_AStopCancelsIt()
+    public void StopEffect_FadesStopsAndRestores_AStopOrAnotherFadeCancelsIt()
     {
         gcSound._SetData("bgm", SoundType.BGM, false, 0.8f);
+        gcSound._SetData("se", SoundType.SE);
         AudioSource src = Sources()[0];
         gcSound._Play("bgm");
         gcSound._StopEffect("bgm", 0.5f);
@@ -81,10 +82,16 @@ public class SoundTests
         gcSound._StopEffect("bgm", 0.5f);
         Application.Frame(10);
         gcSound._Stop("bgm");
-        float fVolume = src.volume;
         Application.Frame(30);
-        Assert.Equal(fVolume, src.volume);
-        Assert.True(fVolume < 0.8f);
+        Assert.Equal(0.8f, src.volume);
+
+        gcSound._Play("bgm");
+        gcSound._Play("se");
+        gcSound._StopEffect("bgm", 0.5f);
+        Application.Frame(10);
+        gcSound._StopEffect("se", 0.5f);
+        Assert.False(src.isPlaying);
+        Assert.Equal(0.8f, src.volume);
     }
 
     [Fact]
