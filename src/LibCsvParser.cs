@@ -20,36 +20,32 @@ public class LibCsvParser : MonoBehaviour
     public static string[,] SplitCsvGrid(string csvText)
     {
 
-        // Splits only on '\n'; a trailing '\r' is left on the line and the regex ignores it.
-        string[] lines = csvText.Split("\n"[0]);
+        // CRLF and LF endings both split into lines; a trailing newline ends the last line.
+        string[] lines = csvText.Replace("\r", "").TrimEnd("\n"[0]).Split("\n"[0]);
 
         // 列数を取得
         int cols = 0;
 
         int i;
-        // Only the first line sets the column count, because the loop breaks after one pass.
+        // The longest line sets the column count.
         for (i = 0; i < lines.Length; ++i)
         {
 
             string[] cells = SplitCsvLine(lines[i]);
 
             cols = Mathf.Max(cols, cells.Length);
-
-            break;
         }
 
-        // The last line and the last column are left out. For example, 4 lines with 5 cells give a
-        // 3 by 4 grid.
-        string[,] outputGrid = new string[lines.Length - 1, cols - 1];
+        string[,] outputGrid = new string[lines.Length, cols];
 
-        for (i = 0; i < lines.Length - 1; ++i)
+        for (i = 0; i < lines.Length; ++i)
         {
             string[] cells = SplitCsvLine(lines[i]);
 
 
 
             // Rows with fewer cells leave the unused trailing entries null.
-            for (int j = 0; j < cells.Length - 1; ++j)
+            for (int j = 0; j < cells.Length; ++j)
             {
                 outputGrid[i, j] = cells[j];
 

@@ -59,12 +59,12 @@ public class ScriptTests
     }
 
     [Fact]
-    public void LibCsvParser_QuotedFieldsWithCommasAndDoubledQuotes()
+    public void LibCsvParser_QuotedFieldsWithCommasAndDoubledQuotes_AnyLineEnding()
     {
-        string strCsv = "a,\"b,c\",\"say \"\"hi\"\"\",x\n1,2,3,y\nlast";
+        string strCsv = "a,\"b,c\",\"say \"\"hi\"\"\"\n1,2,3,y\nlast";
         string[,] grid = LibCsvParser.CSVLoad(strCsv);
-        Assert.Equal(new[,] { { "a", "b,c", "say \"hi\"" }, { "1", "2", "3" } }, grid);
-        TextAsset csv = new TextAsset(strCsv);
+        Assert.Equal(new[,] { { "a", "b,c", "say \"hi\"", null }, { "1", "2", "3", "y" }, { "last", null, null, null } }, grid);
+        TextAsset csv = new TextAsset(strCsv.Replace("\n", "\r\n") + "\r\n");
         Assert.Equal(grid, LibCsvParser.CSVLoad(ref csv));
     }
 
