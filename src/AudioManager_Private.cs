@@ -8,9 +8,7 @@ public partial class AudioManager : MonoBehaviour
     {
         // The clip must sit under a Resources/Audio folder; a missing clip leaves the source with
         // a null clip, which play skips.
-        string speed = "Audio/" + SoundName;
-        AudioClip audioClip = Resources.Load(speed) as AudioClip;
-        return audioClip;
+        return Resources.Load("Audio/" + SoundName) as AudioClip;
     }
 
     void SetSoundData(string SoundName, enumSoundType enumSelectSoundType, bool BatchControl , float AuVolume , bool LoopFlg)
