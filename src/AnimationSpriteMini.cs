@@ -34,12 +34,12 @@ public class AnimationSpriteMini : MonoBehaviour
 
             // fSpriteTime is used as frames per second here: for example, 4 gives 0.25 s per
             // frame.
-            float Time = 1.0f / fSpriteTime[AnIndex];
+            float fFrameTime = 1.0f / fSpriteTime[AnIndex];
 
-            if (Time < mDelta)
+            if (fFrameTime < mDelta)
             {
                 // The leftover time carries over, so frame timing does not drift.
-                mDelta = Time > 0f ? mDelta - Time : 0f;
+                mDelta = fFrameTime > 0f ? mDelta - fFrameTime : 0f;
 
                 // On wrap, StartFlg becomes LoopFlg, so a non-looping animation stops on the last
                 // frame without showing frame 0.
