@@ -152,13 +152,13 @@ public class AdsWWW : MonoBehaviour
         int iNum = 0;
         for (int i = 0; i < adsList.Count; i++)
         {
-            WWWAdsData C_adsData = (WWWAdsData)adsList[i];
+            WWWAdsData C_adsData = adsList[i];
 
             switch (C_adsData.adType)
             {
                 case "banner":
                     // number is a one-based slot: for example, 1 maps to index 0.
-                    iNum = (int)((long)C_adsData.number);
+                    iNum = (int)C_adsData.number;
                     // Banner slots above the inspector count are skipped; wall and video entries
                     // have no such bound.
                     if (iNum <= AdsManager.instance.iBannerNumInspector)
@@ -176,7 +176,7 @@ public class AdsWWW : MonoBehaviour
                     AdsManager.instance.C_AdsInters.gcAdsInters.C_AdsDataInters.iRateIm = C_adsData.rateIm;
                     break;
                 case "wall":
-                    iNum = (int)((long)C_adsData.number);
+                    iNum = (int)C_adsData.number;
                     switch (C_adsData.wallAdn)
                     {
                         // Fixed-network walls clear both rates; only "Dis" takes the rates from
@@ -200,7 +200,7 @@ public class AdsWWW : MonoBehaviour
                     break;
 
                 case "video":
-                    iNum = (int)((long)C_adsData.number);
+                    iNum = (int)C_adsData.number;
                     AdsManager.instance.CArr_AdsVideo[iNum - 1].gcAdsVideo.C_AdsDataVideo.iRateAP = C_adsData.rateAP;
                     AdsManager.instance.CArr_AdsVideo[iNum - 1].gcAdsVideo.C_AdsDataVideo.iRateUnity = C_adsData.rateUnity;
                     break;
