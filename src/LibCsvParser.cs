@@ -6,14 +6,12 @@ public class LibCsvParser : MonoBehaviour
 {
     public static string[,] CSVLoad(ref TextAsset csvtext)
     {
-        string[,] tblData = SplitCsvGrid(csvtext.text);
-        return tblData;
+        return SplitCsvGrid(csvtext.text);
     }
 
     public static string[,] CSVLoad(string csvtext)
     {
-        string[,] tblData = SplitCsvGrid(csvtext);
-        return tblData;
+        return SplitCsvGrid(csvtext);
     }
 
     // CSVテキスト全体を2次元文字列配列にして返すサンプル
