@@ -25,11 +25,12 @@ public class LibCsvParser : MonoBehaviour
         int cols = 0;
 
         int i;
-        // The longest line sets the column count.
+        // Each line is split once; the longest line sets the column count.
+        string[][] lineCells = new string[lines.Length][];
         for (i = 0; i < lines.Length; ++i)
         {
 
-            string[] cells = SplitCsvLine(lines[i]);
+            string[] cells = lineCells[i] = SplitCsvLine(lines[i]);
 
             cols = Mathf.Max(cols, cells.Length);
         }
@@ -38,7 +39,7 @@ public class LibCsvParser : MonoBehaviour
 
         for (i = 0; i < lines.Length; ++i)
         {
-            string[] cells = SplitCsvLine(lines[i]);
+            string[] cells = lineCells[i];
 
 
 
